@@ -7,6 +7,7 @@ using Alredor.Ssm.Common.Types.Codecs;
 using CommonLib;
 using CommonLib.Control;
 using LogLib;
+using EVENT_TYPE = Alredor.Ssm.Common.Types.EVENT_TYPE;
 
 
 

@@ -47,7 +47,7 @@ else
 FileSystemInfo[] files = info.GetFileSystemInfos("*.dll");
 foreach (FileSystemInfo fsInfo in files)
 {
-AssemblyCatalog asbCat = new AssemblyCatalog(Assembly.LoadFile(fsInfo.FullName));
+AssemblyCatalog asbCat = new AssemblyCatalog(Assembly.LoadFrom(fsInfo.FullName));
 List<ComposablePartDefinition> list = new List<ComposablePartDefinition>();
 
 foreach (ComposablePartDefinition pdef in asbCat.Parts)

@@ -1,0 +1,179 @@
+// Stand-in for the recorder SDK's CommonLib, which can't be had here: the base object, the enums,
+// the event and the media frames that the adapters read, with only the members they use.
+using System;
+using System.Collections.Generic;
+
+namespace CommonLib
+{
+    public enum ENTITY_STATUS : ulong
+    {
+        Unknown = 0,
+        USER_RETRIGGER = 0x08
+    }
+
+    public enum ENTITY_CAPABILITY : ulong
+    {
+        None = 0,
+        AUTO_FOCUS = 0x01
+    }
+
+    public class BaseObj
+    {
+        public Guid Uuid { get; set; }
+        public Guid ParentUuid { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public ENTITY_STATUS Status { get; set; }
+        public ENTITY_CAPABILITY Capability { get; set; }
+    }
+
+    public class Site : BaseObj
+    {
+    }
+
+    public class TimeZoneInfoEx
+    {
+        public TimeSpan BaseUtcOffset { get; set; }
+    }
+
+    public enum ADDRESS_TYPE
+    {
+        request,
+        transaction
+    }
+
+    public enum EVENT_TYPE
+    {
+        EXTERNAL, DEVICE_LOCKED, DEVICE_RELEASED, LINK_STATE_CHANGED, RW_STATE_CHANGED, SQL_QUERY, SQL_UPDATE,
+        SQL_CREATE_INDEX, SQL_CREATE_TABLE, MESSAGE, GCTS_REQUEST, OPERATION_JOB_RESULT, COMPLEX_ACTION_REALITY,
+        INFORMATION_MESSAGE, REMOTE_UNLOCK_CONNECTIONS, IO_TIME, COMPLEX_ACTION_VIRTUAL, DEVICE_CONNECTED,
+        DEVICE_DISCONNECTED, INPUT_CHANGED, OUTPUT_CHANGED, PTZ_TOUR_START, PTZ_TOUR_STOP, DEVICE_MODIFIED, SYSTEM,
+        SUB_LOG_TYPE, MONITOR_COMPONENT_OPERATION_NOTIFY_ALARM, DEVICE_CREATED, SHUTDOWN_STARTED, SETUP_STARTED,
+        CONNECTION_OPENED, CONNECTION_CLOSED, NONE, CONNECTION_FAILED, OPERATION_PROCESS, OPERATION_JOB, PTZ_ZOOM_OUT,
+        PTZ_FOCUS_NEAR, PTZ_PRESET_SET, PTZ_PRESET_GOTO, PTZ_STOP, PTZ_MOVE, PTZ_IRIS_OPEN, PTZ_IRIS_CLOSE,
+        PTZ_FOCUS_FAR, PTZ_ZOOM_IN, VALUE_WRITTEN, VALUE_READ, SETUP, SHUTDOWN, APPLICATION_START, APPLICATION_END,
+        OPERATION_ERROR, OPERATION_WARNING, OPERATION_FAILED, DEVICE_DELETED, DEVICE_LIST_AVAILABLE_DEVICE_INFO,
+        OPERATION
+    }
+
+    public enum LOG_TYPE
+    {
+        LOG_DEVICE_CON, LOG_DEVICE_DISCON, LOG_DEVICE_RECONN, LOG_DEVICE_PWRON, LOG_DEVICE_PWROFF, LOG_DEVICE_PWRINFO,
+        LOG_DEVICE_SYSBOOTING, LOG_DEVICE_SYSREADY, LOG_DEVICE_PWRSHUTDOWN, LOG_DEVICE_PWRRESTART,
+        LOG_DEVICE_STABLECODECTIMEOUT, LOG_DEVICE_PWRERROR, LOG_DEVICE_R_TEMPERATURE, LOG_DEVICE_R_FAN1ERROR,
+        LOG_DEVICE_R_FAN2ERROR, LOG_DEVICE_N_VIDEOLOSS, LOG_DEVICE_CONTHRESHOLD, LOG_DEVICE_RETHRESHOLD, LOG_DEVICE_CPU,
+        LOG_DEVICE_MEMORY, LOG_DEVICE_R_NETWORKERROR, LOG_DEVICE_R_RECORDERROR, LOG_DEVICE_R_VIDEOSIGNAL,
+        LOG_DEVICE_R_AUDIOSIGNAL, LOG_DEVICE_ALARMBTN, LOG_DEVICE_ALARMCALL, LOG_DEVICE_R_VMDSIGNAL,
+        LOG_DEVICE_R_TMDSIGNAL, LOG_DEVICE_R_ALARMINSIGNAL, LOG_DEVICE_R_ALARMOUTSIGNAL, LOG_DEVICE_R_HDDERROR,
+        LOG_DEVICE_W_ARRAYERROR, LOG_DEVICE_W_PMID, LOG_DEVICE_W_FANSTATUS, LOG_DEVICE_W_DISKSTATUS,
+        LOG_DEVICE_W_PSUSTATUS, LOG_DEVICE_W_TEMPSTATUS, LOG_DEVICE_AUTOSENSOR_INFO, LOG_DEVICE_EDGESTATUS,
+        LOG_DEVICE_EDGETHROUGHPUT, LOG_DEVICE_EDGEHWINFO, LOG_DEVICE_EDGESIZEINFO, LOG_DEVICE_EDGESYNCINFO,
+        LOG_DEVICE_I_DISKIO, LOG_DEVICE_I_FPS, LOG_DEVICE_I_BITRATE, LOG_DEVICE_BUF_INFO, LOG_DEVICE_PWMRATIO_INFO,
+        SYSTEM, SUB_LOG_TYPE, OPERATION_PROCESS_SETUP_FINISHED, OPERATION_PROCESS_SHUTDOWN_FINISHED, OPERATION_ERROR,
+        OPERATION_WARNING, APPLICATION_BASE, APPLICATION_END, OPERATION_FAILED, GCTS_RESPONSE,
+        MONITOR_COMPONENT_OPERATION_NOTIFY_ALARM, CALLBACK, DEVICE_LOCK_REQUESTED, DEVICE_LOCKED, DEVICE_RELEASED,
+        LINK_STATE_CHANGED, DEVICE_LIST_NEW_DEVICE, DEVICE_MODIFIED, DEVICE_DELETED, APPLICATION_DEVICE_INIT,
+        DEVICE_CREATED, DEVICE_DESTROYED, SYSTEM_INIT_NOTIFY, APPLICATION_INIT_NOTIFY, POLL, EXAMINATION, CONFIRM,
+        SUSPEND, ACTIVATE, DEVICE_LIST_DELETED_DEVICE, DEVICE_STATE_CHANGED, RW_STATE_CHANGED, SQL_QUERY, SQL_UPDATE,
+        SQL_CREATE_INDEX, SQL_CREATE_TABLE, MESSAGE, GCTS_REQUEST, OPERATION_JOB_RESULT, COMPLEX_ACTION_REALITY,
+        INFORMATION_MESSAGE, REMOTE_UNLOCK_CONNECTIONS, IO_TIME, COMPLEX_ACTION_VIRTUAL, DEVICE_CONNECTED,
+        DEVICE_DISCONNECTED, INPUT_CHANGED, OUTPUT_CHANGED, PTZ_TOUR_START, PTZ_TOUR_STOP,
+        OPERATION_PROCESS_SHUTDOWN_STARTED, OPERATION_PROCESS_SETUP_STARTED, CONNECTION_OPENED, CONNECTION_CLOSED, NONE,
+        CONNECTION_FAILED, OPERATION_PROCESS_BASE, OPERATION_JOB, PTZ_ZOOM_OUT, PTZ_FOCUS_NEAR, PTZ_PRESET_SET,
+        PTZ_PRESET_GOTO, PTZ_STOP, PTZ_MOVE, PTZ_IRIS_OPEN, PTZ_IRIS_CLOSE, PTZ_FOCUS_FAR, PTZ_ZOOM_IN, VALUE_WRITTEN,
+        VALUE_READ, DEVICE_LIST_AVAILABLE_DEVICE_INFO
+    }
+
+    public enum CONFIRM_STATUS
+    {
+        NOT_CONFIRMED, CONFIRM_ALL, ALREADY_BEING_EXAMINED, INCORRECT_EVENT, SUSPENDED, INACTIVE, VIEWED, EXAMINED
+    }
+
+    public class EventObj
+    {
+        public EVENT_TYPE m_nCommand;
+        public List<object> m_lstData = new List<object>();
+        public int m_nLogID;
+        public int m_nResCode;
+        public CONFIRM_STATUS m_nStatus;
+        public Guid m_Uuid;
+        public DateTime m_tEvent;
+        public DateTime m_tLocalEvent;
+    }
+
+    public enum MEDIA_TYPE
+    {
+        MT_AUDIO,
+        MT_VIDEO
+    }
+
+    public enum FRAME_TYPE
+    {
+        FT_UNKNOWN, FT_IDR_FRAME, FT_I_FRAME, FT_P_FRAME, FT_B_FRAME
+    }
+
+    public enum CODEC_TYPE
+    {
+        CD_UNKNOWN, CD_DUMMY, CD_DIGITALINPUT, CD_METADATA_STRUCT, CD_YUV, CD_AVC1, CD_X264, CD_H264, CD_DIVX, CD_H265,
+        CD_MJPG, CD_QSVC, CD_QSVC2, CD_QSVC3, CD_QSVC4, CD_MPEG4, CD_WVC1, CD_DIGITALINPUT2, CD_G711U, CD_G711A,
+        CD_G726_16, CD_G726_24, CD_G726_32, CD_G726_40, CD_AAC, CD_AAC2, CODEC_MPEG4, CODEC_JPEG,
+        CODEC_ALREDOR_LOSSLESS, CODEC_MOTION_JPEG, CODEC_WAVELET, CODEC_MPEG4_2, CODEC_WAVELET_2, CODEC_WAVELET_WINDOW,
+        CODEC_ACS_WAVELET, CODEC_ACS_WAVELET_WINDOW, CODEC_WAVELET_2_3, CODEC_ALREDOR_LOSSLESS_2, CODEC_MPEG4_3,
+        CODEC_ACS_ALREDOR_LOSSLESS, CODEC_WAVELET_WINDOW_3, CODEC_RTSP, CODEC_MPEG4_T, CODEC_MJPEG_T, CODEC_WAVELET_T,
+        CODEC_ACS_WAVELET_WINDOW_T, CODEC_RTSP_T, CODEC_RTSP_WAVELET, CODEC_RTSP_H264_T, CODEC_MPEG4_3_T, CODEC_MJPEG,
+        CODEC_MJPEG_OTHER
+    }
+
+    public abstract class BaseFrame
+    {
+        public MEDIA_TYPE nMediaType;
+        public byte[] m_btFrame;
+        public CODEC_TYPE m_nCodecType;
+        public DateTime m_tRecTime;
+        public long m_nTimeStamp;
+        public int m_nSequence;
+
+        protected BaseFrame(MEDIA_TYPE mediaType)
+        {
+            nMediaType = mediaType;
+        }
+    }
+
+    public class AudioFrame : BaseFrame
+    {
+        public int m_nBits;
+        public int m_nChannel;
+        public int m_nSampling;
+
+        public AudioFrame() : base(MEDIA_TYPE.MT_AUDIO)
+        {
+        }
+    }
+
+    public class VideoFrame : BaseFrame
+    {
+        public FRAME_TYPE m_nFrameType;
+        public int m_nWidth;
+        public int m_nHeight;
+
+        public VideoFrame() : base(MEDIA_TYPE.MT_VIDEO)
+        {
+        }
+    }
+
+    public class MediaObj
+    {
+        public Guid m_Uuid;
+        public int m_nMediaID;
+        public List<BaseFrame> m_lstFrame = new List<BaseFrame>();
+    }
+
+    public static class CommUtil
+    {
+        // recTime is the recorder's local time; the result is that moment in UTC.
+        public static DateTime ConvertSystemTimeToUTCDateTime(DateTime recTime, int utcOffsetSeconds)
+        {
+            return DateTime.SpecifyKind(recTime.AddSeconds(-utcOffsetSeconds), DateTimeKind.Utc);
+        }
+    }
+}

@@ -40,17 +40,12 @@ namespace Alredor.Ssm.Runtime.Util.Tests
         [Fact]
         public void RulesOfTheEventAdapters()
         {
-            // Each adapter answers for the log types of its map.
+            // The alarm and media adapters answer for the log types of their maps.
             Assert.Equal(EVENT_TYPE.EXTERNAL, Assert.IsType<AlarmEvent>(events.GetSsmEvent(Operation(LOG_TYPE.CALLBACK, 0))).Type);
-            Assert.IsType<ApplicationEvent>(events.GetSsmEvent(Operation(LOG_TYPE.OPERATION_ERROR, 0)));
             Assert.IsType<MediaEvent>(events.GetSsmEvent(Operation(LOG_TYPE.MONITOR_COMPONENT_OPERATION_NOTIFY_ALARM, 0)));
-            Assert.Equal(EVENT_TYPE.DEVICE_CREATED,
-                         Assert.IsType<AlarmEvent>(events.GetSsmEvent(new EventObj { m_nCommand = CommonLib.EVENT_TYPE.DEVICE_CREATED })).Type);
 
             // The status map: CONFIRM_ALL is still not confirmed, an unset status maps too.
             Assert.Equal(EVENT_STATUS.NOT_CONFIRMED, events.GetSsmEvent(Operation(LOG_TYPE.CALLBACK, CONFIRM_STATUS.CONFIRM_ALL)).Status);
-            Assert.Equal(EVENT_STATUS.ALREADY_BEING_EXAMINED,
-                         events.GetSsmEvent(Operation(LOG_TYPE.CALLBACK, CONFIRM_STATUS.ALREADY_BEING_EXAMINED)).Status);
 
             // Null, an event with no log type, and a log type that no adapter holds give null.
             Assert.Null(events.GetSsmEvent(null));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Alredor.Ssm.Common.Types.Media;
 using Alredor.Ssm.Runtime.Util.MediaAdaptors;
 using CommonLib;
@@ -41,6 +42,12 @@ namespace Alredor.Ssm.Runtime.Util.Tests
             Alredor.Ssm.Common.Types.Media.AudioFrame sound = Assert.IsType<Alredor.Ssm.Common.Types.Media.AudioFrame>(media.GetSsmMedia(audio).Frame);
             Assert.Equal((Alredor.Ssm.Common.Types.CODEC_TYPE.CODEC_TYPE_G711, 16, 2, 8000, frame.Time),
                          (sound.CodecType, sound.Bits, sound.Channel, sound.Sampling, sound.Time));
+
+            // A failed conversion passes on its cause: a codec with no mapping, a camera with no recorder.
+            ((CommonLib.VideoFrame)video.m_lstFrame[0]).m_nCodecType = CommonLib.CODEC_TYPE.CODEC_RTSP_H264_T;
+            Assert.IsType<KeyNotFoundException>(Assert.ThrowsAny<Exception>(() => media.GetSsmMedia(video)).InnerException?.InnerException);
+            audio.m_Uuid = Guid.NewGuid();
+            Assert.IsType<NullReferenceException>(Assert.ThrowsAny<Exception>(() => media.GetSsmMedia(audio)).InnerException?.InnerException);
         }
 
         [Fact]

@@ -36,7 +36,7 @@ namespace Alredor.Ssm.Runtime.Util.MediaAdaptors
             }
             catch (Exception err)
             {
-                throw new System.Exception("[EventAdapter]Execption in Event Adapter GetSsmEvent", err.InnerException);
+                throw new System.Exception("[EventAdapter]Execption in Event Adapter GetSsmEvent", err);
             }
         }
     }

@@ -53,9 +53,9 @@ namespace Alredor.Ssm.Runtime.Util.MediaAdaptors
                 media.Frame = ssmframe;
                 return media;
             }
-            catch (Exception)
+            catch (Exception err)
             {
-                throw new System.Exception("Exception in Convertion of VideoFrameAdaptor");
+                throw new System.Exception("Exception in Convertion of VideoFrameAdaptor", err);
             }
         }
     }

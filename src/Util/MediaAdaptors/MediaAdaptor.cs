@@ -24,11 +24,11 @@ namespace Alredor.Ssm.Runtime.Util.MediaAdaptors
             {
                 if (obj != null && obj.m_lstFrame.Count > 0 && adapterList != null)
                 {
-                    foreach (var ada in adapterList)
+                    foreach (var adapter in adapterList)
                     {
-                        if (ada.Value.CanConvert(obj.m_lstFrame[0].nMediaType))
+                        if (adapter.Value.CanConvert(obj.m_lstFrame[0].nMediaType))
                         {
-                            return ada.Value.Convert(obj);
+                            return adapter.Value.Convert(obj);
                         }
                     }
                 }

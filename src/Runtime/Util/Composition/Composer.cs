@@ -59,9 +59,9 @@ catalog.Catalogs.Add(asbCat);
 
 if (recursive)
                     {
-foreach (string directroyName in Directory.GetDirectories(directoryPath))
+foreach (string directoryName in Directory.GetDirectories(directoryPath))
 {
-AddDirectory(directroyName, recursive);
+AddDirectory(directoryName, recursive);
 }
 }
 }

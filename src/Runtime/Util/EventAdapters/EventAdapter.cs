@@ -37,11 +37,11 @@ log = EventToLogConverter.GetLogFromEvent(obj);
 
 if (adapterList != null && log != null)
 {
-foreach (Lazy<SsmEventAdapter> rec in adapterList)
+foreach (Lazy<SsmEventAdapter> adapter in adapterList)
 {
-if (rec.Value.CanConvert(log.m_nType))
+if (adapter.Value.CanConvert(log.m_nType))
 {
-return rec.Value.Convert(log);
+return adapter.Value.Convert(log);
 }
 }
 }
@@ -64,10 +64,10 @@ Log log = obj.m_lstData[0] as Log;
 
 if (log != null)
 {
-foreach (Lazy<SsmEventAdapter> rec in adapterList)
+foreach (Lazy<SsmEventAdapter> adapter in adapterList)
 {
-if (rec.Value.CanConvert(log.m_nType))
-return rec.Value.Convert(log);
+if (adapter.Value.CanConvert(log.m_nType))
+return adapter.Value.Convert(log);
 }
 }
 }

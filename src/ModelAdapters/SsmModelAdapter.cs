@@ -63,13 +63,13 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
                 {
                     try
                     {
-                        ENTITY_STATUS status = 0;
+                        ENTITY_STATUS status = ENTITY_STATUS.Unknown;
                         if(Enum.IsDefined(typeof(ENTITY_STATUS), (ulong)sensor.Status))
                         {
                             status = sensor.Status;
                         }
 
-                        ENTITY_CAPABILITY capability = 0;
+                        ENTITY_CAPABILITY capability = ENTITY_CAPABILITY.None;
                         if(Enum.IsDefined(typeof(ENTITY_CAPABILITY), (ulong)sensor.Capability))
                         {
                             capability = sensor.Capability;
@@ -115,19 +115,19 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
                 Relay relay = unit as Relay;
                 if (null != relay)
                 {
-                    ENTITY_STATUS status = 0;
+                    ENTITY_STATUS status = ENTITY_STATUS.Unknown;
                     if(Enum.IsDefined(typeof(ENTITY_STATUS), (ulong)relay.Status))
                     {
                         status = relay.Status;
                     }
 
-                    ENTITY_CAPABILITY capability = 0;
+                    ENTITY_CAPABILITY capability = ENTITY_CAPABILITY.None;
                     if(Enum.IsDefined(typeof(ENTITY_CAPABILITY), (ulong)relay.Capability))
                     {
                         capability = relay.Capability;
                     }
 
-                    int USRETRIG = ((long)status & 0x08) == 0x08 ? 1 : 0;
+                    int USRETRIG = (status & ENTITY_STATUS.USER_RETRIGGER) == ENTITY_STATUS.USER_RETRIGGER ? 1 : 0;
 
                     alarmOut = new SsmAlarmOut(
                         relay.IsBeep, 

@@ -64,13 +64,13 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
                     try
                     {
                         ENTITY_STATUS status = ENTITY_STATUS.Unknown;
-                        if(Enum.IsDefined(typeof(ENTITY_STATUS), (ulong)sensor.Status))
+                        if(Enum.IsDefined(typeof(ENTITY_STATUS), sensor.Status))
                         {
                             status = sensor.Status;
                         }
 
                         ENTITY_CAPABILITY capability = ENTITY_CAPABILITY.None;
-                        if(Enum.IsDefined(typeof(ENTITY_CAPABILITY), (ulong)sensor.Capability))
+                        if(Enum.IsDefined(typeof(ENTITY_CAPABILITY), sensor.Capability))
                         {
                             capability = sensor.Capability;
                         }
@@ -116,13 +116,13 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
                 if (null != relay)
                 {
                     ENTITY_STATUS status = ENTITY_STATUS.Unknown;
-                    if(Enum.IsDefined(typeof(ENTITY_STATUS), (ulong)relay.Status))
+                    if(Enum.IsDefined(typeof(ENTITY_STATUS), relay.Status))
                     {
                         status = relay.Status;
                     }
 
                     ENTITY_CAPABILITY capability = ENTITY_CAPABILITY.None;
-                    if(Enum.IsDefined(typeof(ENTITY_CAPABILITY), (ulong)relay.Capability))
+                    if(Enum.IsDefined(typeof(ENTITY_CAPABILITY), relay.Capability))
                     {
                         capability = relay.Capability;
                     }

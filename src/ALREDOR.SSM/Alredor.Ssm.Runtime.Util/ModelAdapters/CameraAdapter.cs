@@ -58,12 +58,12 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
 					// Unit.Status
 					var Status = ENTITY_STATUS.Unknown;
 					if (Enum.IsDefined(typeof(ENTITY_STATUS), camera.Status))
-						Status = (ENTITY_STATUS)camera.Status;
+						Status = camera.Status;
 					
 					// Unit.Capability
 					var Capability = ENTITY_CAPABILITY.None;
 					if (Enum.IsDefined(typeof(ENTITY_CAPABILITY), camera.Capability))
-						Capability = (ENTITY_CAPABILITY)camera.Capability;
+						Capability = camera.Capability;
 
                     var CameraName = camera.Name2;
 					var PtzAngle = camera.m_fAngle;
@@ -86,7 +86,7 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
 
                 		//// autofocus enabled ////
 						var AutoFocusEnabled =  false;
-						if((!camera.Disable) && ( (((long)camera.Capability) & (long)ENTITY_CAPABILITY.AUTO_FOCUS) == (long)ENTITY_CAPABILITY.AUTO_FOCUS))
+						if((!camera.Disable) && ((camera.Capability & ENTITY_CAPABILITY.AUTO_FOCUS) == ENTITY_CAPABILITY.AUTO_FOCUS))
 						{	
 							AutoFocusEnabled = true;
 						}

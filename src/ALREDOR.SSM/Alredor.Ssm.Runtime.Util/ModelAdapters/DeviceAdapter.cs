@@ -27,12 +27,12 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
 					// Unit.Status
 					var Status = ENTITY_STATUS.Unknown;
 					if (Enum.IsDefined(typeof(ENTITY_STATUS), device.Status))
-						Status = (ENTITY_STATUS)device.Status;
+						Status = device.Status;
 					
 					// Unit.Capability
 					var Capability = ENTITY_CAPABILITY.None;
 					if (Enum.IsDefined(typeof(ENTITY_CAPABILITY), device.Capability))
-                        Capability = (ENTITY_CAPABILITY)device.Capability;
+                        Capability = device.Capability;
 
                     result = new SsmDevice(device.Name2, 
 					                       device.NetInfo.m_strMacAddress,
@@ -40,7 +40,7 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
 					                       (int)device.NetInfo.GetPort(ADDRESS_TYPE.request),
 					                       device.Disable,
 					                       device.NetInfo.m_strVersion,
-					                       device.m_TimeZone == null ? (TimeZoneInfoEx)null : device.m_TimeZone.GetTimeZoneInfo(),
+					                       device.m_TimeZone == null ? null : device.m_TimeZone.GetTimeZoneInfo(),
 					                       device.Uuid, 
 					                       device.ParentUuid, 
 					                       device.Name, 

@@ -27,12 +27,12 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
 					// Unit.Status
 					var Status = ENTITY_STATUS.Unknown;
 					if (Enum.IsDefined(typeof(ENTITY_STATUS), site.Status))
-						Status = (ENTITY_STATUS)site.Status;
+						Status = site.Status;
 					
 					// Unit.Capability
 					var Capability = ENTITY_CAPABILITY.None;
 					if (Enum.IsDefined(typeof(ENTITY_CAPABILITY), site.Capability))
-						Capability = (ENTITY_CAPABILITY)site.Capability;
+						Capability = site.Capability;
 					
 					// SsmSite.UnitAssignList
 					var UnitAssignList = new List<SsmSite.UnitAssignInfo>();

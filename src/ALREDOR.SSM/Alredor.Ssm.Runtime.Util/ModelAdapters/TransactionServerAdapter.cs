@@ -28,15 +28,15 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
 					// Unit.Status
 					var Status = ENTITY_STATUS.Unknown;
 					if (Enum.IsDefined(typeof(ENTITY_STATUS), ts.Status))
-						Status = (ENTITY_STATUS)ts.Status;
+						Status = ts.Status;
 
                     //Unit Capability
 					var Capability = ENTITY_CAPABILITY.None;
 					if (Enum.IsDefined(typeof(ENTITY_CAPABILITY), ts.Capability))
-						Capability = (ENTITY_CAPABILITY)ts.Capability;
+						Capability = ts.Capability;
                     
 					result = new SsmTransactionServer(ts.SessionID, ts.SystemUuid, 
-					                                  ts.m_TimeZone == null ? (TimeZoneInfoEx)null : ts.m_TimeZone.GetTimeZoneInfo(), 
+					                                  ts.m_TimeZone == null ? null : ts.m_TimeZone.GetTimeZoneInfo(), 
 					                                  ts.SetupURI, 
 					                                  ts.NetInfo.m_strMacAddress, 
 					                                  ts.NetInfo.GetAddress(ADDRESS_TYPE.request), 

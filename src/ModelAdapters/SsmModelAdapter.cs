@@ -38,8 +38,7 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
                 throw new InvalidOperationException("This adapter can't convert the unit!");
             }
 
-            SsmUnit ssmObj = DoConvert(unit);
-            return ssmObj;
+            return DoConvert(unit);
         }
 
         protected abstract SsmUnit DoConvert(BaseObj unit);

@@ -74,8 +74,7 @@ namespace Alredor.Ssm.Runtime.Util.MediaAdaptors
                 throw new InvalidOperationException("This adapter can't convert the sent event!");
             }
             
-            SsmMedia ssmObj = DoConvert(obj);
-            return ssmObj;
+            return DoConvert(obj);
         }
 
         public virtual bool CanConvert(MEDIA_TYPE medType)

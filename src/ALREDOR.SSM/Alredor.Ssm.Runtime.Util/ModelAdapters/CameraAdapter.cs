@@ -69,20 +69,17 @@ namespace Alredor.Ssm.Runtime.Util.ModelAdapters
 					var PtzAngle = camera.m_fAngle;
 					
 					// Camera.PtzInstallType
-					var PtzInstallType = PTZ_INSTALL_TYPE.NONE;
-					PtzInstallType = (PTZ_INSTALL_TYPE)camera.m_nInstType;
+					var PtzInstallType = (PTZ_INSTALL_TYPE)camera.m_nInstType;
 				
 					var VideoEnabled = camera.m_bVideoOn;
 					var AudioEnabled = camera.m_bAudioOn;
 					var CamMasked = camera.m_bCovert;
 					
 					// Camera.PtzCapType
-					var PtzCapType = PTZ_CAP_TYPE.NONE;
-						PtzCapType = (PTZ_CAP_TYPE)camera.m_nPtzCap;
+					var PtzCapType = (PTZ_CAP_TYPE)camera.m_nPtzCap;
 						
 					//adding unit support
-                    int UnitSupport = 0;
-                        UnitSupport = camera.m_nUnitSupport;
+                    int UnitSupport = camera.m_nUnitSupport;
 
                 		//// autofocus enabled ////
 						var AutoFocusEnabled =  false;

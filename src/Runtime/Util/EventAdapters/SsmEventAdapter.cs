@@ -52,8 +52,7 @@ if (!CanConvert(obj.m_nType))
 throw new InvalidOperationException("This adapter can't convert the sent event!");
 }
 
-SsmEvent ssmEvent = DoConvert(obj);
-return ssmEvent;
+return DoConvert(obj);
 }
 }
 }
